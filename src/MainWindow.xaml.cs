@@ -125,11 +125,16 @@ namespace DNote_1_1
         {
             SQLiteCommand cmd = new SQLiteCommand("INSERT INTO Note(Content) VALUES(@Content)",con);
             cmd.Parameters.AddWithValue("@Content", Note_textbox.Text);
-            // If ExecuteNonQuery throws, Close is skipped and the connection stays open, so the
-            // next Open call fails.
+            // Close runs in finally, so a failed insert does not leave the shared connection open.
             con.Open();
-            cmd.ExecuteNonQuery();
-            con.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             // The list is reloaded from the database after every write rather than edited in
             // place.
             RefreshData();
@@ -152,9 +157,14 @@ namespace DNote_1_1
             con.Open();
             cmd.Parameters.AddWithValue("@Content", Note_textbox.Text);
             cmd.Parameters.AddWithValue("@ID", ContentListbox.SelectedValue);
-            cmd.ExecuteNonQuery();
-
-            con.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             RefreshData();
             Note_textbox.Clear();
             Note_textbox.Height = 22;
@@ -199,8 +209,14 @@ namespace DNote_1_1
 
                // With no selected item, SelectedValue is null and the delete matches no row.
                cmd.Parameters.AddWithValue("@ID", ContentListbox.SelectedValue);
-               cmd.ExecuteNonQuery();
-               con.Close();
+               try
+               {
+                   cmd.ExecuteNonQuery();
+               }
+               finally
+               {
+                   con.Close();
+               }
                RefreshData();
            }
         }
